@@ -70,6 +70,7 @@ namespace SoltaRio
 
                 string tempZip = Path.Combine(Path.GetTempPath(), "DrameTor.zip");
 
+                SetLoadingOverlay(true);
                 Log("Reading saved token...");
                 LireTokenDepuisFichier();
 
@@ -112,6 +113,7 @@ namespace SoltaRio
                     CopyResourceIconToTekla(version);
                 }
 
+                SetLoadingOverlay(false);
                 var finishedWindow = new InstallFinishedWindow();
 
                 finishedWindow.ShowDialog();
@@ -122,6 +124,15 @@ namespace SoltaRio
                 System.Windows.MessageBox.Show(
                     "Installation failed:\n" + exception.Message);
             }
+            finally
+            {
+                SetLoadingOverlay(false);
+            }
+        }
+
+        private void SetLoadingOverlay(bool isVisible)
+        {
+            LoadingOverlay.Visibility = isVisible ? Visibility.Visible : Visibility.Collapsed;
         }
         private void CopyResourceIconToTekla(string version)
         {
@@ -195,6 +206,7 @@ namespace SoltaRio
             string url =
                 "https://app.daltezo.example/api/downloads/drametor";
 
+            txtUrl.Text = url;
             Log("Downloading package...");
 
             using (HttpClient client = new HttpClient())
