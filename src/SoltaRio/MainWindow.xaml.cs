@@ -39,9 +39,9 @@ namespace SoltaRio
                 Log("Tekla folder not found");
                 return;
             }
-            foreach (string rDirectory in Directory.GetDirectories(this.teklaBase))
+            foreach (string directory in Directory.GetDirectories(this.teklaBase))
             {
-                this.cmbVersions.Items.Add(Path.GetFileName(rDirectory));
+                this.cmbVersions.Items.Add(Path.GetFileName(directory));
             }
             if (this.cmbVersions.Items.Count > 0)
             {
@@ -96,12 +96,12 @@ namespace SoltaRio
                     return;
                 }
                 Log("Extracting package...");
-                string tempExtensionsPath = Path.Combine(this.teklaBase, version, "Environments\\common\\extensions");
+                string extensionsFolder = Path.Combine(this.teklaBase, version, "Environments\\common\\extensions");
                 if (Directory.Exists(extensionsPath))
                 {
                     Directory.Delete(extensionsPath, true);
                 }
-                ZipFile.ExtractToDirectory(tempPath, tempExtensionsPath);
+                ZipFile.ExtractToDirectory(tempPath, extensionsFolder);
 
                 Log("Installed in:");
                 Log(extensionsPath);
@@ -120,7 +120,7 @@ namespace SoltaRio
             }
             catch (Exception exception)
             {
-                Log2("❌ Installation error: " + exception.Message, isError: true);
+                LogTimestamped("❌ Installation error: " + exception.Message, isError: true);
                 System.Windows.MessageBox.Show(
                     "Installation failed:\n" + exception.Message);
             }
@@ -169,12 +169,12 @@ namespace SoltaRio
 
             if (File.Exists(tokenFile))
             {
-                string[] array = File.ReadAllText(tokenFile).Split('|');
-                if (array.Length == 3)
+                string[] tokenParts = File.ReadAllText(tokenFile).Split('|');
+                if (tokenParts.Length == 3)
                 {
-                    this.email = array[0];
-                    this.password = array[1];
-                    this.token = array[2];
+                    this.email = tokenParts[0];
+                    this.password = tokenParts[1];
+                    this.token = tokenParts[2];
                 }
             }
         }
@@ -239,7 +239,7 @@ namespace SoltaRio
         {
             txtLog.AppendText(msg + Environment.NewLine);
         }
-        private void Log2(string message, bool isError = false)
+        private void LogTimestamped(string message, bool isError = false)
         {
             string line =
                 $"{DateTime.Now:HH:mm:ss} - {message}";
@@ -391,7 +391,7 @@ namespace SoltaRio
                         ribbonFolder,
                         "Daltezo_ribbon.xml");
 
-                string file =
+                string macroFile =
                     System.IO.Path.Combine(
                         macroFolder,
                         "DaltezoExport.cs");
@@ -402,20 +402,20 @@ namespace SoltaRio
                     Encoding.UTF8);
 
                 System.IO.File.WriteAllText(
-                    file,
+                    macroFile,
                     macroText,
                     System.Text.Encoding.UTF8);
 
                 Log("Ribbon XML written:");
                 Log(ribbonFile);
                 Log("Macro written:");
-                Log(file);
+                Log(macroFile);
                 Log("Icon path:");
                 Log(iconPath);
             }
             catch (Exception ex)
             {
-                Log2("Ribbon installation error: " + ex.Message, isError: true);
+                LogTimestamped("Ribbon installation error: " + ex.Message, isError: true);
                 throw;
             }
         }
@@ -428,9 +428,7 @@ namespace SoltaRio
                 return;
             }
 
-            string selectedItem;
-
-            selectedItem = cmbVersions.SelectedItem.ToString();
+            string selectedItem = cmbVersions.SelectedItem.ToString();
 
             var confirmation =
                 System.Windows.MessageBox.Show(
@@ -526,7 +524,7 @@ namespace SoltaRio
             }
             catch (Exception ex)
             {
-                Log2(
+                LogTimestamped(
                     "Uninstall error: " + ex.Message,
                     isError: true);
 
